@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UITools
+public static class UITools
 {
 	/// <summary>
 	/// Finds a component of the given type on the transform or its parents.
@@ -39,7 +39,7 @@ public class UITools
 		return 1f;
 	}
 	
-	public static Vector3 ScaleRelativeToParentCanvas(Transform target)
+	public static Vector3 ScaleRelativeToParentCanvas(this Transform target)
 	{
 		return Vector3.one * (1f / GetUIScaleFor(target));
 	}

@@ -1,0 +1,6 @@
+public enum BiomeType
+{
+	Meadow,
+	Desert,
+	Snow
+}

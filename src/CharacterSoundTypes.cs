@@ -1,0 +1,9 @@
+public enum CharacterSoundTypes
+{
+	Start,
+	Turn,
+	Jump,
+	DeathFall,
+	DeathCrush,
+	DeathDrown
+}

@@ -1,0 +1,6 @@
+public enum DeathType
+{
+	Fall,
+	Crush,
+	Drown
+}

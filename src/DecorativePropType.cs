@@ -1,0 +1,5 @@
+public enum DecorativePropType
+{
+	Oak,
+	Birch
+}

@@ -1,0 +1,7 @@
+public enum DragType
+{
+	Left,
+	Right,
+	Up,
+	Down
+}

@@ -1,0 +1,5 @@
+public interface IPersistable
+{
+	void Save();
+	void Load();
+}

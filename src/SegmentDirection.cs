@@ -1,0 +1,5 @@
+public enum SegmentDirection
+{
+	Left,
+	Right
+}

@@ -1,0 +1,7 @@
+public enum UnlockMethod
+{
+	ThroughPlay,
+	FacebookLiked,
+	Purchased,
+	ClawMachine
+}

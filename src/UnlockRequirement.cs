@@ -1,0 +1,7 @@
+public enum UnlockRequirement
+{
+	GambleOrPayToUnlock,
+	PayToUnlock,
+	UnlockThroughPlay,
+	FacebookLike
+}

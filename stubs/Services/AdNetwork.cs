@@ -1,0 +1,18 @@
+// Stand-in for the ad network (no ads are shown): an ad is always ready, and showing one reports it
+// watched to the end.
+using System;
+using UnityEngine;
+
+namespace Platform
+{
+	public static class AdNetwork
+	{
+		public static bool IsReady { get { return true; } }
+
+		public static void Show(Action<bool> onFinished)
+		{
+			Debug.Log("Ad: shown and watched");
+			onFinished(true);
+		}
+	}
+}
