@@ -180,6 +180,7 @@ public static class Host
 			Transform runner = game.character.transform;
 			string state = game.GameReady ? "ready" : game.character.Alive ? (game.Paused ? "paused" : "running") : "dead";
 			if(!runner.GetComponent<CharacterController>().isGrounded && game.character.Alive && !game.GameReady) state += ", in the air";
+			if(game.character.deathExclamation.activeInHierarchy) state += ", an exclamation over its head";
 			text.Append("runner: " + state + " at " + runner.position);
 
 			Segment segment = runner.GetComponent<CharLifeCheck>().LastKnownSegment;

@@ -108,6 +108,9 @@ public class TutorialManager : MonoSingleton<TutorialManager>, IInputHandler
 		bool wasPaused = _paused;
 		if(wasPaused) SetPaused(false);
 
+		// A tap before the pause takes this segment's turn: no pause for it then.
+		_pausedOn = MonoSingleton<GameManager>.Instance.character.GetComponent<CharLifeCheck>().LastKnownSegment;
+
 		if(OnPlayerTap != null) OnPlayerTap();
 
 		if(wasPaused && --_turnsLeft <= 0)

@@ -229,11 +229,15 @@ namespace UnityEngine
 			return half.x * Math.Abs(Vector3.Dot(axes[0], axis)) + half.y * Math.Abs(Vector3.Dot(axes[1], axis)) + half.z * Math.Abs(Vector3.Dot(axes[2], axis));
 		}
 
+		/// <summary>
+		/// What moves the collider: a character controller itself, or the rigidbody over it.
+		/// </summary>
 		static GameObject Body(Collider c)
 		{
+			if(c is CharacterController) return c.gameObject;
 			for(Transform t = c.transform; t != null; t = t.parent)
 			{
-				if(t.GetComponent<Rigidbody>() != null || t.GetComponent<CharacterController>() != null) return t.gameObject;
+				if(t.GetComponent<Rigidbody>() != null) return t.gameObject;
 			}
 			return null;
 		}
