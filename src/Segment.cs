@@ -8,7 +8,7 @@ public class Segment : MonoBehaviour
 {
 	public SegmentID id;
 	public float length = 6f;
-	public float collapseDelay = 3f;
+	public float collapseDelay = 8f;
 
 	Collapse[] _pieces;
 	TransformCopy[] _piecePoses;

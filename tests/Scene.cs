@@ -35,6 +35,14 @@ public static class Scene
 		return output;
 	}
 
+	/// <summary>
+	/// The scene's active objects of the type.
+	/// </summary>
+	public static T[] All<T>() where T : Component
+	{
+		return System.Array.FindAll(Resources.FindObjectsOfTypeAll<T>(), c => c.gameObject.activeInHierarchy);
+	}
+
 	public static bool IsOpen<T>() where T : BaseView
 	{
 		return UnityEngine.Object.FindObjectOfType<T>() != null;
@@ -51,5 +59,44 @@ public static class Scene
 			Engine.Step(Engine.FrameTime);
 		}
 		return condition();
+	}
+}
+
+/// <summary>
+/// The run, as a player plays it through the host.
+/// </summary>
+public static class Run
+{
+	public static Character Runner { get { return GameManager.Instance.character; } }
+
+	public static Segment Segment { get { return Runner.GetComponent<CharLifeCheck>().LastKnownSegment; } }
+
+	/// <summary>
+	/// A new game on a level of the given segment kinds only, from its first segment.
+	/// </summary>
+	public static void NewGame(bool tutorial, params SegmentID[] kinds)
+	{
+		LevelBuilder builder = LevelBuilder.Instance;
+		builder.startSegments = 0;
+		builder.segmentPrefabs = System.Array.FindAll(builder.segmentPrefabs, p => System.Array.IndexOf(kinds, p.GetComponent<Segment>().id) >= 0);
+		TutorialManager.Instance.TutorialOn = tutorial;
+		GameManager.Instance.PrepareGame();
+		Scene.Do("wait 0.1");
+	}
+
+	public static void Start()
+	{
+		Scene.Do("press PreGameView OnStartGameButtonPress");
+	}
+
+	/// <summary>
+	/// Runs to the end of the runner's segment and taps there.
+	/// </summary>
+	public static void TurnAtEnd()
+	{
+		Segment segment = null;
+		Scene.RunUntil(() => !Runner.Alive || ((segment = Segment) != null && segment.DistanceToEnd(Runner.transform.position) <= 0.1f));
+		Scene.Do("tap");
+		Scene.RunUntil(() => !Runner.Alive || Segment != segment);
 	}
 }

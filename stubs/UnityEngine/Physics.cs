@@ -59,8 +59,12 @@ namespace UnityEngine
 		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }
 
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
+		float _drop;
+
+		// Stretched up over the last move's drop, so that a fast fall still meets the triggers it
+		// passed through.
+		internal override Vector3 LocalCenter { get { return center + new Vector3(0, Math.Max(0, _drop) * 0.5f, 0); } }
+		internal override Vector3 LocalSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2) + Math.Max(0, _drop), radius * 2); } }
 
 		/// <summary>
 		/// Moves by motion and stops on the ground under it when moving down onto it.
@@ -75,12 +79,13 @@ namespace UnityEngine
 			float newFoot = target.y + footOffset;
 			isGrounded = false;
 			RaycastHit hit;
-			if(motion.y <= 0 && Physics.Raycast(new Vector3(target.x, oldFoot + stepOffset, target.z), Vector3.down, out hit) && hit.point.y >= newFoot)
+			if(motion.y <= 0 && Physics.Raycast(new Vector3(target.x, oldFoot + stepOffset, target.z), Vector3.down, out hit, float.PositiveInfinity, false) && hit.point.y >= newFoot)
 			{
 				target.y += hit.point.y - newFoot;
 				isGrounded = true;
 			}
 			t.position = target;
+			_drop = start.y - target.y;
 			velocity = Time.deltaTime > 0 ? (target - start) / Time.deltaTime : Vector3.zero;
 		}
 	}
@@ -153,16 +158,22 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Casts against solid colliders; one that the ray starts inside is not hit.
+		/// Casts against colliders, triggers too, as Unity does by default; one that the ray starts
+		/// inside is not hit.
 		/// </summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+		{
+			return Raycast(origin, direction, out hitInfo, maxDistance, true);
+		}
+
+		internal static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, bool hitTriggers)
 		{
 			hitInfo = new RaycastHit();
 			float best = maxDistance;
 			Vector3 dir = direction.normalized;
 			foreach(Collider c in All<Collider>())
 			{
-				if(!c.Usable || c.isTrigger) continue;
+				if(!c.Usable || (c.isTrigger && !hitTriggers)) continue;
 				float distance;
 				if(RayBox(c, origin, dir, out distance) && distance <= best)
 				{
