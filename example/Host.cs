@@ -158,13 +158,14 @@ public static class Host
 	{
 		var text = new StringBuilder();
 		var views = Resources.FindObjectsOfTypeAll<BaseView>().Where(v => v.gameObject.activeInHierarchy).ToList();
-		text.AppendLine("views: " + string.Join(", ", views.Select(v => v.GetType().Name)));
+		text.AppendLine("views: " + string.Join(", ", views.Select(v => v.GetType().Name + (v == UIManager.CurrentView ? " (current)" : ""))));
 
 		foreach(BaseView view in views)
 		{
 			foreach(Text label in view.GetComponentsInChildren<Text>())
 			{
-				if(label.text.Length > 0) text.AppendLine("  " + view.GetType().Name + "." + label.name + ": " + label.text.Replace("\n", " "));
+				string name = label.transform.parent == view.transform ? label.name : label.transform.parent.name + "." + label.name;
+				if(label.text.Length > 0) text.AppendLine("  " + view.GetType().Name + "." + name + ": " + label.text.Replace("\n", " "));
 			}
 			foreach(Button button in view.GetComponentsInChildren<Button>())
 			{
@@ -184,7 +185,7 @@ public static class Host
 			text.Append("runner: " + state + " at " + runner.position);
 
 			Segment segment = runner.GetComponent<CharLifeCheck>().LastKnownSegment;
-			if(segment != null) text.Append(" on " + segment.id + " going " + segment.Direction + ", its end " + segment.DistanceToEnd(runner.position).ToString("F2", CultureInfo.InvariantCulture) + " ahead");
+			if(segment != null && game.character.Alive) text.Append(" on " + segment.id + " going " + segment.Direction + ", its end " + segment.DistanceToEnd(runner.position).ToString("F2", CultureInfo.InvariantCulture) + " ahead");
 			text.AppendLine();
 		}
 

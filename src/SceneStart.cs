@@ -394,8 +394,10 @@ public class SceneStart : MonoBehaviour
 
 		if(type == typeof(CollectionView))
 		{
-			// The scroll view is filled first, so that its slots sit under it.
-			Fill(Make<CollectionScrollView>(viewObject.transform, "Scroll View"));
+			// In the canvas's pixels; the slots sit under the scroll view.
+			CollectionScrollView scrollView = Make<CollectionScrollView>(viewObject.transform, "Scroll View");
+			scrollView.slotSize = 300f;
+			scrollView.dampening = 5f;
 		}
 		SlotMachine slotMachine = null;
 		if(type == typeof(SlotMachineView))
@@ -462,7 +464,7 @@ public class SceneStart : MonoBehaviour
 
 		foreach(MethodInfo method in view.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 		{
-			if(!method.Name.EndsWith("Press") || method.GetParameters().Length > 0 || wired.Contains(method.Name)) continue;
+			if(!method.Name.EndsWith("Press") || method.GetParameters().Length > 0) continue;
 
 			string key = method.Name.Replace("ButtonPress", "").Replace("Press", "").ToLower();
 			if(key.StartsWith("on")) key = key.Substring(2);
@@ -568,11 +570,15 @@ public class SceneStart : MonoBehaviour
 				if(manager && typeof(MonoBehaviour).IsAssignableFrom(field.FieldType)) continue;
 				if(field.GetCustomAttribute<HeaderAttribute>() != null) holder = component.transform;
 
+				// A button's text goes on that button.
+				FieldInfo owner = field.Name.EndsWith("Text") ? type.GetField(field.Name.Substring(0, field.Name.Length - 4)) : null;
+				object ownerValue = owner != null ? owner.GetValue(component) : null;
+
 				object value = field.GetValue(component);
 				if(value == null || (value is UnityEngine.Object && !(UnityEngine.Object)value))
 				{
-					bool part = field.FieldType.Assembly == typeof(GameObject).Assembly;
-					value = Placeholder(field.FieldType, field.Name, part ? holder : component.transform);
+					bool part = field.FieldType.Assembly == typeof(GameObject).Assembly && !field.Name.EndsWith("Container");
+					value = Placeholder(field.FieldType, field.Name, ownerValue is Component ? ((Component)ownerValue).transform : part ? holder : component.transform);
 					if(value != null) field.SetValue(component, value);
 				}
 				if(field.Name.EndsWith("Container") && value is GameObject) holder = ((GameObject)value).transform;
