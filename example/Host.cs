@@ -120,8 +120,8 @@ public static class Host
 	}
 
 	/// <summary>
-	/// A finger moved sideways over the screen: the pointer for InputManager, and the drag events
-	/// for the current view's handlers.
+	/// A finger moved sideways over the screen and held still before it lifts: the pointer for
+	/// InputManager, and the drag events for the current view's handlers.
 	/// </summary>
 	static string Drag(float pixels)
 	{
@@ -134,9 +134,10 @@ public static class Host
 		foreach(IPointerDownHandler handler in handlers.OfType<IPointerDownHandler>()) handler.OnPointerDown(data);
 		Engine.Step(Engine.FrameTime);
 
-		for(int i = 0; i < frames; i++)
+		// The finger stops for a frame before it lifts, so the list does not glide on.
+		for(int i = 0; i <= frames; i++)
 		{
-			data.delta = new Vector2(pixels / frames, 0);
+			data.delta = new Vector2(i < frames ? pixels / frames : 0, 0);
 			position += data.delta;
 			data.position = position;
 			Input.SetPointer(true, position);
@@ -169,7 +170,8 @@ public static class Host
 			}
 			foreach(Button button in view.GetComponentsInChildren<Button>())
 			{
-				text.AppendLine("  " + view.GetType().Name + " button: " + string.Join("/", button.onClick.listeners.Select(l => l.Method.Name)) + (button.interactable ? "" : " (disabled)"));
+				string calls = button.onClick.listeners.Count > 0 ? string.Join("/", button.onClick.listeners.Select(l => l.Method.Name)) : button.name + " (no action)";
+				text.AppendLine("  " + view.GetType().Name + " button: " + calls + (button.interactable ? "" : " (disabled)"));
 			}
 		}
 

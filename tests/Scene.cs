@@ -90,6 +90,17 @@ public static class Run
 	}
 
 	/// <summary>
+	/// A short run that falls at the first end, to the game over screen.
+	/// </summary>
+	public static GameOverView ToGameOver()
+	{
+		NewGame(false, SegmentID.Segment_Plain);
+		Start();
+		Scene.RunUntil(() => Scene.IsOpen<GameOverView>());
+		return UnityEngine.Object.FindObjectOfType<GameOverView>();
+	}
+
+	/// <summary>
 	/// Runs to the end of the runner's segment and taps there.
 	/// </summary>
 	public static void TurnAtEnd()

@@ -1,5 +1,5 @@
-// Stand-in for the ad network (no ads are shown): an ad is always ready, and showing one reports it
-// watched to the end.
+// Stand-in for the ad network (no ads are shown): an ad is ready unless a test's own call clears
+// `ready`, and showing one reports it watched to the end.
 using System;
 using UnityEngine;
 
@@ -7,7 +7,9 @@ namespace Platform
 {
 	public static class AdNetwork
 	{
-		public static bool IsReady { get { return true; } }
+		public static bool ready = true;
+
+		public static bool IsReady { get { return ready; } }
 
 		public static void Show(Action<bool> onFinished)
 		{
