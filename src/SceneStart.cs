@@ -432,6 +432,10 @@ public class SceneStart : MonoBehaviour
 		if(type == typeof(OverlayView))
 		{
 			((OverlayView)view).speechBubble.gameObject.AddComponent<FollowTransformUIObject>();
+			ImageAnimation tapIcon = Make<ImageAnimation>(((OverlayView)view).speechBubble.transform, "Tap Icon");
+			tapIcon.images.Add(new Sprite { name = "Finger Up" });
+			tapIcon.images.Add(new Sprite { name = "Finger Down" });
+			tapIcon.swapInterval = 0.5f;
 		}
 		if(type == typeof(CreditsView))
 		{
