@@ -107,6 +107,10 @@ public class MenuTests
 
 		int reward = GemManager.Instance.Gems - before;
 		Assert.Contains(reward, SlotMachineManager.Instance.rewards);
+		SlotMachine machine = Resources.FindObjectsOfTypeAll<SlotMachine>()[0];
+		Assert.True(machine.spinnerR.localRotation == Quaternion.Euler(305 - (reward % 10 + 1) * 36, 0, 180));
+		Assert.True(machine.spinnerM.localRotation == Quaternion.Euler(305 - (reward / 10 % 10 + 1) * 36, 0, 180));
+		Assert.True(machine.spinnerL.localRotation == Quaternion.Euler(305 - (reward / 100 % 10 + 1) * 36, 0, 180));
 		Assert.Equal(1, Stats.Get(Stats.SLOTMACHINE_PLAY_COUNT));
 		Assert.False(SlotMachineManager.Instance.PlayAvailable());
 		Assert.True(gameOver.banner.slotMachineDisabledButton.activeInHierarchy || gameOver.banner.clawMachineContainer.activeInHierarchy);
