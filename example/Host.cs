@@ -38,7 +38,14 @@ public static class Host
 				Engine.ApplicationQuit();
 				break;
 			}
-			Console.Write(Execute(line));
+			try
+			{
+				Console.Write(Execute(line));
+			}
+			catch(Exception e) when(e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("usage: wait SECONDS | tap | drag PIXELS | press VIEW METHOD | type VIEW FIELD TEXT | back | background | foreground | look | quit");
+			}
 		}
 		return 0;
 	}

@@ -18,6 +18,9 @@ public class MenuTests
 		Assert.Equal("Runner", Collection.nameText.text);
 		Assert.Equal("1 / 11", Collection.unlockedQuantityText.text);
 		Assert.True(Collection.actionButton.playButton.gameObject.activeSelf);
+		Scene.Do("wait 0.1");
+		Assert.All(Collection.GetComponentsInChildren<DisableOnLayer>(), model => Assert.False(model.disableObjects[0].activeSelf));
+		Assert.True(Run.Runner.GetComponentInChildren<DisableOnLayer>().disableObjects[0].activeSelf);
 
 		Scene.Do("drag 300");
 		Assert.Equal("Random", Collection.nameText.text);
