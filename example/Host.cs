@@ -194,7 +194,11 @@ public static class Host
 			text.Append("runner: " + state + " at " + runner.position);
 
 			Segment segment = runner.GetComponent<CharLifeCheck>().LastKnownSegment;
-			if(segment != null && game.character.Alive) text.Append(" on " + segment.id + " going " + segment.Direction + ", its end " + segment.DistanceToEnd(runner.position).ToString("F2", CultureInfo.InvariantCulture) + " ahead");
+			if(segment != null && game.character.Alive)
+			{
+				float side = Vector3.Dot(runner.position - segment.transform.position, segment.transform.right);
+				text.Append(" on " + segment.id + " going " + segment.Direction + ", its end " + segment.DistanceToEnd(runner.position).ToString("F2", CultureInfo.InvariantCulture) + " ahead, " + side.ToString("F2", CultureInfo.InvariantCulture) + " right of its middle");
+			}
 			text.AppendLine();
 		}
 

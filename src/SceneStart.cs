@@ -294,8 +294,8 @@ public class SceneStart : MonoBehaviour
 			break;
 		case SegmentID.Segment_Pusher:
 			Pusher pusher = Box(root, "Pusher", new Vector3(0, 0, 3.5f), Vector3.zero, false, 0).AddComponent<Pusher>();
-			pusher.arm1 = Box(pusher.gameObject, "Left Arm", new Vector3(-0.75f, 0.75f, 0), new Vector3(0.5f, 1.5f, 0.6f), true, LayerMask.NameToLayer("CrushBox"));
-			pusher.arm2 = Box(pusher.gameObject, "Right Arm", new Vector3(0.75f, 0.75f, 0), new Vector3(0.5f, 1.5f, 0.6f), true, LayerMask.NameToLayer("CrushBox"));
+			pusher.arm1 = Box(pusher.gameObject, "Left Arm", new Vector3(-0.85f, 0.75f, 0), new Vector3(0.4f, 1.5f, 0.6f), true, LayerMask.NameToLayer("CrushBox"));
+			pusher.arm2 = Box(pusher.gameObject, "Right Arm", new Vector3(0.85f, 0.75f, 0), new Vector3(0.4f, 1.5f, 0.6f), true, LayerMask.NameToLayer("CrushBox"));
 			break;
 		case SegmentID.Segment_Sweeper:
 			// Turned so that its spins, about their own z, go round the world's up.
@@ -304,7 +304,7 @@ public class SceneStart : MonoBehaviour
 			Sweeper sweeper = sweeperObject.AddComponent<Sweeper>();
 			sweeper.speed = 60f;
 			sweeper.armsSpin = Box(sweeperObject, "Arms", Vector3.zero, Vector3.zero, false, 0).AddComponent<Spin>();
-			Box(sweeper.armsSpin.gameObject, "Arm", new Vector3(-0.8f, 0, 0.5f), new Vector3(1.6f, 0.3f, 1f), true, LayerMask.NameToLayer("CrushBox"));
+			Box(sweeper.armsSpin.gameObject, "Arm", new Vector3(-0.3f, 0, 0.5f), new Vector3(0.6f, 0.3f, 1f), true, LayerMask.NameToLayer("CrushBox"));
 			sweeper.topSpin = Box(sweeperObject, "Top", new Vector3(0, 0, 1.2f), Vector3.zero, false, 0).AddComponent<Spin>();
 			break;
 		}
