@@ -55,6 +55,7 @@ public class MenuTests
 		Assert.True(Scene.IsOpen<PreGameView>());
 		Assert.Equal("ninja", Characters.CurrentCharUnlockable.id);
 		Assert.Equal("Model_ninja(Clone)", Run.Runner.GetComponentInChildren<Animator>().transform.GetChild(0).name);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

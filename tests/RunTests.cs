@@ -41,6 +41,7 @@ public class RunTests
 		Assert.Contains("charTurnRightSound", AudioSource.played);
 		Assert.Equal(cameraOffset, cam.transform.position.z - Run.Runner.transform.position.z, 1);
 		Assert.InRange(Scene.All<Segment>().Length, 10, 14);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
