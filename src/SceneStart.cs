@@ -139,22 +139,22 @@ public class SceneStart : MonoBehaviour
 	void MakeCollection()
 	{
 		CollectionManager collection = Make<CollectionManager>(_scene);
-		collection.randomUnlockable = Character("random", "Random", UnlockRequirement.UnlockThroughPlay, new Color(0.5f, 0.5f, 0.5f));
+		collection.randomUnlockable = MakeCharacter("random", "Random", UnlockRequirement.UnlockThroughPlay, new Color(0.5f, 0.5f, 0.5f));
 		collection.randomUnlockable.unlockedAtStart = true;
 		collection.randomUnlockable.description = "A random character each game";
 
 		collection.characters = new List<Unlockable>
 		{
-			Character("runner", "Runner", UnlockRequirement.GambleOrPayToUnlock, new Color(0.9f, 0.6f, 0.2f)),
-			Character("ninja", "Ninja", UnlockRequirement.GambleOrPayToUnlock, new Color(0.1f, 0.1f, 0.1f)),
-			Character("robot", "Robot", UnlockRequirement.GambleOrPayToUnlock, new Color(0.6f, 0.7f, 0.8f)),
-			Character("chicken", "Chicken", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 1f, 0.9f)),
-			Character("unicorn", "Unicorn", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 0.7f, 0.9f)),
-			Character("dragon", "Dragon", UnlockRequirement.GambleOrPayToUnlock, new Color(0.2f, 0.7f, 0.2f)),
-			Character("marathoner", "Marathoner", UnlockRequirement.UnlockThroughPlay, new Color(0.2f, 0.4f, 1f)),
-			Character("partyanimal", "Party Animal", UnlockRequirement.FacebookLike, new Color(1f, 0.2f, 0.6f)),
-			Character("renbeno", "Renbeno", UnlockRequirement.UnlockThroughPlay, new Color(0.6f, 0.3f, 0.1f)),
-			Character("zack", "Zack", UnlockRequirement.UnlockThroughPlay, new Color(0.3f, 0.3f, 0.6f))
+			MakeCharacter("runner", "Runner", UnlockRequirement.GambleOrPayToUnlock, new Color(0.9f, 0.6f, 0.2f)),
+			MakeCharacter("ninja", "Ninja", UnlockRequirement.GambleOrPayToUnlock, new Color(0.1f, 0.1f, 0.1f)),
+			MakeCharacter("robot", "Robot", UnlockRequirement.GambleOrPayToUnlock, new Color(0.6f, 0.7f, 0.8f)),
+			MakeCharacter("chicken", "Chicken", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 1f, 0.9f)),
+			MakeCharacter("unicorn", "Unicorn", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 0.7f, 0.9f)),
+			MakeCharacter("dragon", "Dragon", UnlockRequirement.GambleOrPayToUnlock, new Color(0.2f, 0.7f, 0.2f)),
+			MakeCharacter("marathoner", "Marathoner", UnlockRequirement.UnlockThroughPlay, new Color(0.2f, 0.4f, 1f)),
+			MakeCharacter("partyanimal", "Party Animal", UnlockRequirement.FacebookLike, new Color(1f, 0.2f, 0.6f)),
+			MakeCharacter("renbeno", "Renbeno", UnlockRequirement.UnlockThroughPlay, new Color(0.6f, 0.3f, 0.1f)),
+			MakeCharacter("zack", "Zack", UnlockRequirement.UnlockThroughPlay, new Color(0.3f, 0.3f, 0.6f))
 		};
 		collection.characters[0].unlockedAtStart = true;
 		collection.characters[4].isRare = true;
@@ -171,14 +171,14 @@ public class SceneStart : MonoBehaviour
 			collection.characters[i].price = collection.characters[i].isRare ? "$1.99" : "$0.99";
 		}
 
-		collection.gemMultiplierUnlockable = Character("gemmultiplier", "Gem Doubler", UnlockRequirement.PayToUnlock, new Color(1f, 0.85f, 0.1f));
+		collection.gemMultiplierUnlockable = MakeCharacter("gemmultiplier", "Gem Doubler", UnlockRequirement.PayToUnlock, new Color(1f, 0.85f, 0.1f));
 		collection.gemMultiplierUnlockable.isPlayable = false;
 		collection.gemMultiplierUnlockable.IAPid = "gem_multiplier";
 		collection.gemMultiplierUnlockable.price = "$2.99";
 		collection.gemMultiplierUnlockable.description = "Get gems twice as fast";
 	}
 
-	Unlockable Character(string id, string characterName, UnlockRequirement requirement, Color color)
+	Unlockable MakeCharacter(string id, string characterName, UnlockRequirement requirement, Color color)
 	{
 		GameObject model = Asset("Model_" + id);
 		model.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material("CHARACTER_" + id) { color = color } };

@@ -296,10 +296,16 @@ public class MenuTests
 		CharacterUnlockView.ShowWithCharacter(Characters.UnlockableWithId("runner"), true);
 		Scene.Do("press CharacterUnlockView OnShareButtonPress", "back");
 		GameOverView gameOver = Run.ToGameOver();
-		Scene.Do("press GameOverView OnRankingsButtonPress");
+		Scene.Do("press GameOverView OnPlayAgainButtonPress", "wait 0.1");
+		Run.Start();
+		Run.TurnAtEnd();
+		Scene.RunUntil(() => Scene.IsOpen<GameOverView>());
+		Assert.True(gameOver.banner.highScoreContainer.activeInHierarchy);
+		Scene.Do("press GameOverView OnShareTopScoreButtonPress", "press GameOverView OnRankingsButtonPress");
 		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
 
 		Assert.Contains("Share: New character: Runner \"Check out what I unlocked", output.ToString());
+		Assert.Contains("Share: Top score: " + ScoreManager.Instance.TopScore + " \"Just got this top score", output.ToString());
 		Assert.True(gameOver.rankingButton.interactable);
 		Assert.Contains("Leaderboard: shown", output.ToString());
 	}
