@@ -17,7 +17,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -81,11 +80,6 @@ namespace UnityEngine
 		public static void OpenURL(string url)
 		{
 			Console.WriteLine("OpenURL: " + url);
-		}
-
-		public static void Quit()
-		{
-			Engine.ApplicationQuit();
 		}
 	}
 

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static void Step(float seconds)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;

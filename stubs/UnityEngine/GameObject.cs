@@ -201,7 +201,5 @@ namespace UnityEngine
 				if(_awoken && gameObject.activeInHierarchy && this is MonoBehaviour) Engine.Call((MonoBehaviour)this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 }

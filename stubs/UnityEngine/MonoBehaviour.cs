@@ -25,11 +25,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if(routine != null) routine.done = true;
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach(Coroutine c in Engine.coroutines)
@@ -56,11 +51,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			Engine.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.invokes.Exists(i => i.owner == this && i.methodName == methodName);
 		}
 	}
 
@@ -92,7 +82,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }

@@ -126,16 +126,6 @@ namespace UnityEngine
 		{
 			return Array.IndexOf(names, layerName);
 		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach(string layerName in layerNames)
-			{
-				if(NameToLayer(layerName) >= 0) mask |= 1 << NameToLayer(layerName);
-			}
-			return mask;
-		}
 	}
 
 	public static class Physics
