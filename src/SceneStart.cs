@@ -217,10 +217,14 @@ public class SceneStart : MonoBehaviour
 
 	DecorationPropSet LogSet(DecorativePropType type)
 	{
-		GameObject log = Asset("Log_" + type);
+		return new DecorationPropSet { type = type, logVariant = Log(Asset("Log_" + type), type) };
+	}
+
+	static GameObject Log(GameObject log, DecorativePropType type)
+	{
 		log.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "Log_" + type };
 		log.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material("LOG_" + type) };
-		return new DecorationPropSet { type = type, logVariant = log };
+		return log;
 	}
 
 	#endregion
@@ -265,10 +269,7 @@ public class SceneStart : MonoBehaviour
 
 		Box(root, "Guide", new Vector3(0, 0, segmentLength / 2), Vector3.zero, false, 0).AddComponent<DestroyOnAwake>();
 
-		GameObject log = Box(root, "Log", new Vector3(segmentWidth, 0.2f, 3f), Vector3.zero, false, 0);
-		log.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "Log_" + DecorativePropType.Oak };
-		log.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material("LOG_" + DecorativePropType.Oak) };
-		log.AddComponent<BiomeMesh>();
+		Log(Box(root, "Log", new Vector3(segmentWidth, 0.2f, 3f), Vector3.zero, false, 0), DecorativePropType.Oak).AddComponent<BiomeMesh>();
 
 		if(id == SegmentID.Segment_3x1 || id == SegmentID.Segment_River)
 		{

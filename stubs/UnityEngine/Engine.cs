@@ -106,18 +106,26 @@ namespace UnityEngine
 			Time.frameCount = 0;
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		/// <summary>
+		/// The live components of the type on objects active in the scene.
+		/// </summary>
+		internal static List<T> Active<T>() where T : Component
 		{
-			var list = new List<MonoBehaviour>();
-			foreach(GameObject go in objects.ToArray())
+			var found = new List<T>();
+			foreach(GameObject go in objects)
 			{
-				if(go._destroyed || !go.activeInHierarchy) continue;
+				if(!go.activeInHierarchy) continue;
 				foreach(Component c in go._components)
 				{
-					if(c is MonoBehaviour && !c._destroyed) list.Add((MonoBehaviour)c);
+					if(c is T && !c._destroyed) found.Add((T)c);
 				}
 			}
-			return list;
+			return found;
+		}
+
+		static List<MonoBehaviour> Behaviours()
+		{
+			return Active<MonoBehaviour>();
 		}
 
 		static void Broadcast(string message)

@@ -133,20 +133,6 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 
-		static List<T> All<T>() where T : Component
-		{
-			var found = new List<T>();
-			foreach(GameObject go in Engine.objects)
-			{
-				if(!go.activeInHierarchy) continue;
-				foreach(Component c in go._components)
-				{
-					if(c is T && !c._destroyed) found.Add((T)c);
-				}
-			}
-			return found;
-		}
-
 		/// <summary>
 		/// Casts against colliders, triggers too, as Unity does by default; one that the ray starts
 		/// inside is not hit.
@@ -161,7 +147,7 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			float best = maxDistance;
 			Vector3 dir = direction.normalized;
-			foreach(Collider c in All<Collider>())
+			foreach(Collider c in Engine.Active<Collider>())
 			{
 				if(!c.Usable || (c.isTrigger && !hitTriggers)) continue;
 				float distance;
@@ -248,23 +234,25 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Simulate(float deltaTime)
 		{
-			foreach(Rigidbody body in All<Rigidbody>())
+			foreach(Rigidbody body in Engine.Active<Rigidbody>())
 			{
 				if(!body.useGravity || body.isKinematic) continue;
 				body.velocity += gravity * deltaTime;
 				body.transform.position += body.velocity * deltaTime;
 			}
 
-			var colliders = All<Collider>().FindAll(c => c.Usable);
+			var colliders = Engine.Active<Collider>().FindAll(c => c.Usable);
+			var bodies = new Dictionary<Collider, GameObject>();
+			foreach(Collider c in colliders) bodies[c] = Body(c);
 			var now = new HashSet<(Collider, Collider)>();
 			foreach(Collider mover in colliders)
 			{
-				GameObject body = Body(mover);
+				GameObject body = bodies[mover];
 				if(body == null) continue;
 				foreach(Collider other in colliders)
 				{
-					if(other == mover || (!mover.isTrigger && !other.isTrigger) || Body(other) == body) continue;
-					if(Body(other) != null && now.Contains((other, mover))) continue;
+					if(other == mover || (!mover.isTrigger && !other.isTrigger) || bodies[other] == body) continue;
+					if(bodies[other] != null && now.Contains((other, mover))) continue;
 					if(Overlap(mover, other)) now.Add((mover, other));
 				}
 			}
