@@ -44,7 +44,7 @@ public static class Host
 			}
 			catch(Exception e) when(e is FormatException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("usage: wait SECONDS | tap | drag PIXELS | press VIEW METHOD | type VIEW FIELD TEXT | back | background | foreground | look | quit");
+				Console.WriteLine("usage: wait SECONDS | tap | drag PIXELS | press VIEW METHOD | type VIEW FIELD TEXT | background | foreground | look | quit");
 			}
 		}
 		return 0;
@@ -75,10 +75,6 @@ public static class Host
 			return Press(words[1], words[2]);
 		case "type":
 			return Type(words[1], words[2], words.Length > 3 ? words[3] : string.Empty);
-		case "back":
-			Input.backKey = true;
-			Engine.Step(Engine.FrameTime);
-			return string.Empty;
 		case "background":
 			Engine.ApplicationPause(true);
 			Engine.Step(Engine.FrameTime);

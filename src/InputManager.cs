@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Reads the pointer each frame and hands presses, taps and drags to the registered handlers; the
-/// phone's back key goes to UIManager.
+/// Reads the pointer each frame and hands presses, taps and drags to the registered handlers, none
+/// while the game is paused.
 /// </summary>
 public class InputManager : MonoSingleton<InputManager>
 {
@@ -28,10 +28,7 @@ public class InputManager : MonoSingleton<InputManager>
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Escape))
-		{
-			UIManager.Back();
-		}
+		if(MonoSingleton<GameManager>.Instance.Paused) return;
 
 		Vector2 position = Input.mousePosition;
 

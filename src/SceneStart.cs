@@ -20,6 +20,7 @@ public class SceneStart : MonoBehaviour
 	Transform _assets;
 	AudioClip _buttonPressSound;
 	AudioClip _buttonReleaseSound;
+	Transform _gemPrefab;
 
 	void Awake()
 	{
@@ -120,6 +121,11 @@ public class SceneStart : MonoBehaviour
 			new GemStoreProduct { quantity = 3000, IAPid = "gems_3000", price = "$4.99" },
 			new GemStoreProduct { quantity = 8000, IAPid = "gems_8000", price = "$9.99" }
 		};
+
+		GameObject gem = Box(_assets.gameObject, "Gem", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true, 0);
+		gem.AddComponent<Gem>();
+		gem.AddComponent<DestroyOnHit>().layers = 1;
+		_gemPrefab = gem.transform;
 
 		LevelBuilder levelBuilder = Make<LevelBuilder>(_scene);
 		levelBuilder.startSegmentPrefab = MakeSegment(SegmentID.Segment_Plain);
@@ -310,15 +316,13 @@ public class SceneStart : MonoBehaviour
 			break;
 		}
 
-		if(id != SegmentID.Segment_3x1)
+		var gemSpots = new List<Transform>();
+		for(float z = 3f; id != SegmentID.Segment_3x1 && z < end - 1f; z += 2f)
 		{
-			for(float z = 3f; z < end - 1f; z += 2f)
-			{
-				GameObject gem = Box(root, "Gem", new Vector3(0, 0.5f, z), new Vector3(0.5f, 0.5f, 0.5f), true, 0);
-				gem.AddComponent<Gem>();
-				gem.AddComponent<DestroyOnHit>().layers = 1;
-			}
+			gemSpots.Add(Box(root, "Gem Spot", new Vector3(0, 0.5f, z), Vector3.zero, false, 0).transform);
 		}
+		segment.gemSpots = gemSpots.ToArray();
+		segment.gemPrefab = _gemPrefab;
 		return root.transform;
 	}
 

@@ -1,17 +1,23 @@
+using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
 /// One piece of the path, laid along its forward axis from its origin to End. Its Collapse pieces
-/// fall when it collapses, and are put back when the pool spawns it again.
+/// fall when it collapses, and are put back when the pool spawns it again; each time it is spawned
+/// it spawns a gem from the pool at each gem spot, and despawns those left when it is despawned.
 /// </summary>
 public class Segment : MonoBehaviour
 {
 	public SegmentID id;
 	public float length = 6f;
 	public float collapseDelay = 8f;
+	public Transform gemPrefab;
+	public Transform[] gemSpots;
 
 	Collapse[] _pieces;
 	TransformCopy[] _piecePoses;
+	List<Transform> _gems = new List<Transform>();
 
 	public SegmentDirection Direction { get; set; }
 	public bool Collapsing { get; private set; }
@@ -43,6 +49,20 @@ public class Segment : MonoBehaviour
 		{
 			_pieces[i].transform.SetFromCopy(_piecePoses[i]);
 		}
+
+		foreach(Transform spot in gemSpots)
+		{
+			_gems.Add(PoolManager.Pools["Pool"].Spawn(gemPrefab, spot.position, spot.rotation));
+		}
+	}
+
+	void OnDespawned()
+	{
+		foreach(Transform gem in _gems)
+		{
+			if(PoolManager.Pools["Pool"].IsSpawned(gem)) PoolManager.Pools["Pool"].Despawn(gem);
+		}
+		_gems.Clear();
 	}
 
 	/// <summary>

@@ -80,7 +80,7 @@ public static class UIManager
 	}
 
 	/// <summary>
-	/// The phone's back key and the views' back buttons: closes the current view when it is one
+	/// The views' back buttons: closes the current view when it is one
 	/// that opened over another.
 	/// </summary>
 	public static void Back()

@@ -40,21 +40,12 @@ public class FoundationTests
 		Assert.IsType<AlertView>(UIManager.CurrentView);
 		Assert.True(Scene.IsOpen<SettingsView>());
 
-		Scene.Do("back", "back");
+		UIManager.CloseCurrentView();
+		Scene.Do("press SettingsView OnBackButtonPress", "wait 0.1");
 
 		Assert.False(Scene.IsOpen<AlertView>());
 		Assert.False(Scene.IsOpen<SettingsView>());
 		Assert.IsType<PreGameView>(UIManager.CurrentView);
-		Assert.True(Scene.IsOpen<PreGameView>());
-	}
-
-	[Fact]
-	public void TheBackKeyLeavesTheTitleScreenOpen()
-	{
-		Scene.Start();
-
-		Scene.Do("back");
-
 		Assert.True(Scene.IsOpen<PreGameView>());
 	}
 

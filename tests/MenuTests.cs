@@ -249,7 +249,7 @@ public class MenuTests
 
 		Scene.Do("press SettingsView OnMuteButtonPress", "press SettingsView OnRemindersButtonPress", "press SettingsView OnTutorialButtonPress");
 		AudioSource.played.Clear();
-		Scene.Do("press SettingsView OnCreditsButtonPress", "back");
+		Scene.Do("press SettingsView OnCreditsButtonPress", "press CreditsView Back");
 		Assert.Empty(AudioSource.played);
 		Assert.False(NotificationManager.notificationsEnabled);
 
@@ -279,7 +279,8 @@ public class MenuTests
 		Assert.True(Characters.UnlockableWithId("renbeno").Unlocked);
 		Assert.True(Scene.IsOpen<CharacterUnlockView>());
 
-		Scene.Do("back", "press CreditsView OnRenbenoButtonPress");
+		UIManager.CloseCurrentView();
+		Scene.Do("wait 0.1", "press CreditsView OnRenbenoButtonPress");
 		Assert.False(Scene.IsOpen<CharacterUnlockView>());
 
 		Object.FindObjectOfType<CreditsView>().zackID = "nobody";
@@ -294,7 +295,7 @@ public class MenuTests
 		var output = new System.IO.StringWriter();
 		System.Console.SetOut(output);
 		CharacterUnlockView.ShowWithCharacter(Characters.UnlockableWithId("runner"), true);
-		Scene.Do("press CharacterUnlockView OnShareButtonPress", "back");
+		Scene.Do("press CharacterUnlockView OnShareButtonPress", "press CharacterUnlockView OnPlayButtonPress");
 		GameOverView gameOver = Run.ToGameOver();
 		Scene.Do("press GameOverView OnPlayAgainButtonPress", "wait 0.1");
 		Run.Start();

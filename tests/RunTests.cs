@@ -161,6 +161,20 @@ public class RunTests
 	}
 
 	[Fact]
+	public void SegmentsLaidAgainFromThePoolCarryAllTheirGems()
+	{
+		Scene.Start();
+		Run.ToGameOver();
+		int gems = GemManager.Instance.Gems;
+
+		Run.NewGame(false, SegmentID.Segment_Plain);
+		Assert.Equal(LevelBuilder.Instance.segmentsAhead * LevelBuilder.Instance.startSegmentPrefab.GetComponent<Segment>().gemSpots.Length, Scene.All<Gem>().Length);
+		Run.Start();
+		Scene.Do("wait 0.8");
+		Assert.Equal(gems + 2, GemManager.Instance.Gems);
+	}
+
+	[Fact]
 	public void TheGemMultiplierCountsEachGemTwice()
 	{
 		Scene.Start();
@@ -237,7 +251,7 @@ public class RunTests
 		Scene.Start();
 		Run.NewGame(false, SegmentID.Segment_Plain);
 		Run.Start();
-		Scene.Do("wait 0.3", "background");
+		Scene.Do("wait 0.3", "background", "tap");
 		Vector3 paused = Run.Runner.transform.position;
 
 		Scene.Do("foreground", "wait 2");
@@ -251,6 +265,7 @@ public class RunTests
 		Scene.Do("wait 1.5");
 		Assert.False(Scene.IsOpen<PauseView>());
 		Assert.True(Run.Runner.transform.position.z > paused.z);
+		Run.TurnAtEnd();
 		Assert.True(Run.Runner.Alive);
 	}
 }

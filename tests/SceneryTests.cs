@@ -61,16 +61,16 @@ public class SceneryTests
 		Run.NewGame(false, SegmentID.Segment_Plain);
 		Run.Start();
 		Gem gem = Scene.All<Gem>().OrderBy(g => Vector3.Distance(g.transform.position, Run.Runner.transform.position)).First();
+		SpawnPool pool = PoolManager.Pools["Pool"];
 
 		Scene.Do("wait 0.5");
-		Assert.False(gem);
+		Assert.False(pool.IsSpawned(gem.transform));
+		Assert.False(gem.gameObject.activeSelf);
 
-		SpawnPool pool = PoolManager.Pools["Pool"];
-		Transform spawned = pool.Spawn(LevelBuilder.Instance.startSegmentPrefab.GetComponentInChildren<Gem>(true).transform);
-		spawned.position = Run.Runner.transform.position + Run.Runner.transform.forward * -0.3f;
+		Transform loose = Object.Instantiate(LevelBuilder.Instance.startSegmentPrefab.GetComponent<Segment>().gemPrefab);
+		loose.position = Run.Runner.transform.position + Run.Runner.transform.forward * 0.3f;
 		Scene.Do("wait 0.1");
-		Assert.False(pool.IsSpawned(spawned));
-		Assert.False(spawned.gameObject.activeSelf);
+		Assert.False(loose);
 	}
 
 	[Fact]

@@ -59,19 +59,11 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return _down; }
 		public static bool GetMouseButtonUp(int button) { return !_down && _wasDown; }
 
-		/// <summary>The phone's back key, pressed this frame.</summary>
-		public static bool backKey;
-
-		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && backKey; }
-
 		internal static void EndFrame()
 		{
 			_wasDown = _down;
-			backKey = false;
 		}
 	}
-
-	public enum KeyCode { Escape }
 
 	public static class Application
 	{
