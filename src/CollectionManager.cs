@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The characters and the gem multiplier. A purchase of an unlockable's IAPid unlocks it; a
-/// play-to-unlock character unlocks when a run reaches its score.
+/// The characters and the gem multiplier. A purchase of an unlockable's IAPid unlocks it.
 /// </summary>
 public class CollectionManager : MonoSingleton<CollectionManager>
 {
@@ -31,13 +30,11 @@ public class CollectionManager : MonoSingleton<CollectionManager>
 	void Start()
 	{
 		IAPManager.OnPurchaseComplete += HandleOnPurchaseComplete;
-		GameManager.OnGameEnd += HandleOnGameEnd;
 	}
 
 	void OnDestroy()
 	{
 		IAPManager.OnPurchaseComplete -= HandleOnPurchaseComplete;
-		GameManager.OnGameEnd -= HandleOnGameEnd;
 	}
 
 	/// <summary>
@@ -97,19 +94,6 @@ public class CollectionManager : MonoSingleton<CollectionManager>
 			if(!restored && IsGemMultiplier(unlockable))
 			{
 				MonoSingleton<GemManager>.Instance.AddGems(gemMultiplierPurchaseBonus);
-			}
-		}
-	}
-
-	void HandleOnGameEnd()
-	{
-		int score = MonoSingleton<ScoreManager>.Instance.GameScore;
-
-		foreach(Unlockable unlockable in GetListOfLocked(UnlockRequirement.UnlockThroughPlay))
-		{
-			if(unlockable.scoreToUnlock > 0 && score >= unlockable.scoreToUnlock)
-			{
-				UnlockUnlockable(unlockable, UnlockMethod.ThroughPlay, false);
 			}
 		}
 	}

@@ -196,8 +196,9 @@ public class GameOverView : BaseView
 				banner.ShowBuyCharacter(_characterToPurchase,_characterPurchaseGemBonus);
 				break;
 			case 2:
-				// The gem multiplier is bought like a character, but its bonus is passed only for
-				// display; _characterPurchaseGemBonus is 0, so no gems are added on purchase.
+				// The gem multiplier is bought like a character; its bonus is passed here for
+				// display and CollectionManager adds it on purchase, so _characterPurchaseGemBonus
+				// is 0 and this view adds no gems of its own.
 				_characterToPurchase = gemMultiplier;
 				_characterPurchaseGemBonus = 0;
 

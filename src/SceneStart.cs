@@ -21,6 +21,7 @@ public class SceneStart : MonoBehaviour
 	AudioClip _buttonPressSound;
 	AudioClip _buttonReleaseSound;
 	Transform _gemPrefab;
+	Material[] _meadowMaterials;
 
 	void Awake()
 	{
@@ -157,7 +158,6 @@ public class SceneStart : MonoBehaviour
 			MakeCharacter("chicken", "Chicken", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 1f, 0.9f)),
 			MakeCharacter("unicorn", "Unicorn", UnlockRequirement.GambleOrPayToUnlock, new Color(1f, 0.7f, 0.9f)),
 			MakeCharacter("dragon", "Dragon", UnlockRequirement.GambleOrPayToUnlock, new Color(0.2f, 0.7f, 0.2f)),
-			MakeCharacter("marathoner", "Marathoner", UnlockRequirement.UnlockThroughPlay, new Color(0.2f, 0.4f, 1f)),
 			MakeCharacter("partyanimal", "Party Animal", UnlockRequirement.FacebookLike, new Color(1f, 0.2f, 0.6f)),
 			MakeCharacter("renbeno", "Renbeno", UnlockRequirement.UnlockThroughPlay, new Color(0.6f, 0.3f, 0.1f)),
 			MakeCharacter("zack", "Zack", UnlockRequirement.UnlockThroughPlay, new Color(0.3f, 0.3f, 0.6f))
@@ -165,11 +165,9 @@ public class SceneStart : MonoBehaviour
 		collection.characters[0].unlockedAtStart = true;
 		collection.characters[4].isRare = true;
 		collection.characters[5].isRare = true;
-		collection.characters[6].scoreToUnlock = 100;
-		collection.characters[6].description = "Score 100 in one run";
-		collection.characters[7].description = "Like us to unlock";
+		collection.characters[6].description = "Like us to unlock";
+		collection.characters[7].description = "Find me in the credits";
 		collection.characters[8].description = "Find me in the credits";
-		collection.characters[9].description = "Find me in the credits";
 
 		for(int i = 0; i < 6; i++)
 		{
@@ -217,6 +215,8 @@ public class SceneStart : MonoBehaviour
 				segmentBridgeMaterial = new Material("CLIFF_BRIDGE") { color = new Color(0.5f, 0.3f, 0.1f) }
 			};
 		}
+		BiomeMaterialSet meadow = themes.biomeMaterialSets[0];
+		_meadowMaterials = new[] { meadow.segmentTopMaterial, meadow.segmentBottomMaterial, meadow.segmentFluidMaterial, meadow.segmentBridgeMaterial };
 
 		themes.decorationPropSets = new[] { LogSet(DecorativePropType.Oak), LogSet(DecorativePropType.Birch) };
 	}
@@ -241,7 +241,7 @@ public class SceneStart : MonoBehaviour
 	{
 		GameObject runner = Asset("Runner");
 		Character character = runner.AddComponent<Character>();
-		runner.AddComponent<CharSounds>();
+		runner.AddComponent<CharSounds>().sounds = Array.ConvertAll((CharacterSoundTypes[])Enum.GetValues(typeof(CharacterSoundTypes)), type => new CharSounds.SoundsForType { type = type, clips = new[] { new AudioClip { name = "runner" + type + "Sound" } } });
 		Fill(character);
 		character.deathExclamation.transform.SetParent(character.aboveHead.transform, false);
 		character.aboveHead.transform.localPosition = new Vector3(0, 1.5f, 0);
@@ -348,10 +348,14 @@ public class SceneStart : MonoBehaviour
 		return box;
 	}
 
-	static GameObject Paint(GameObject part, params string[] materials)
+	/// <summary>
+	/// The slots hold the default biome's (Meadow's) materials of those names, as BiomeMaterial
+	/// swaps nothing for the biome that a part starts in.
+	/// </summary>
+	GameObject Paint(GameObject part, params string[] materials)
 	{
 		part.AddComponent<BiomeMaterial>();
-		part.GetComponent<Renderer>().sharedMaterials = Array.ConvertAll(materials, m => new Material(m));
+		part.GetComponent<Renderer>().sharedMaterials = Array.ConvertAll(materials, m => Array.Find(_meadowMaterials, meadow => meadow.name == m));
 		return part;
 	}
 
@@ -441,6 +445,7 @@ public class SceneStart : MonoBehaviour
 			tapIcon.images.Add(new Sprite { name = "Finger Up" });
 			tapIcon.images.Add(new Sprite { name = "Finger Down" });
 			tapIcon.swapInterval = 0.5f;
+			tapIcon.GetComponent<Image>().sprite = tapIcon.images[0];
 		}
 		if(type == typeof(CreditsView))
 		{
@@ -464,7 +469,8 @@ public class SceneStart : MonoBehaviour
 
 	/// <summary>
 	/// Each button method of the view gets the button or switch field of the same name (playButton
-	/// for OnPlayButtonPress), on the view or on a part of it, or a new button of its own.
+	/// for OnPlayButtonPress), on the view or on a part of it, or a new button of its own, which on
+	/// GameOverView goes among its bottom buttons.
 	/// </summary>
 	void WireButtons(BaseView view, HashSet<string> wired)
 	{
@@ -484,12 +490,15 @@ public class SceneStart : MonoBehaviour
 				if(key.StartsWith(field.Key)) target = field.Value;
 			}
 			if(target == null && wired.Contains(method.Name)) continue;
-			Wire(view, method.Name, target ?? NewButton(view, method.Name));
+			Wire(view, method.Name, target ?? NewButton(view is GameOverView ? ((GameOverView)view).bottomButtonsContainer.transform : view.transform, method.Name));
 		}
 
-		if(view.stacksWithOthers && view.GetType().GetMethod("OnBackButtonPress") == null && !(view is AlertView) && !(view is OverlayView) && !(view is PauseView))
+		// The views that close themselves (an alert, the overlay, the pause countdown, a reward's
+		// sequence) get no back button.
+		var closeThemselves = new[] { typeof(AlertView), typeof(OverlayView), typeof(PauseView), typeof(CharacterUnlockView), typeof(SlotMachineView) };
+		if(view.stacksWithOthers && view.GetType().GetMethod("OnBackButtonPress") == null && Array.IndexOf(closeThemselves, view.GetType()) < 0)
 		{
-			AddButton(fields.ContainsKey("back") ? fields["back"] : NewButton(view, "Back"), UIManager.Back);
+			AddButton(fields.ContainsKey("back") ? fields["back"] : NewButton(view.transform, "Back"), UIManager.Back);
 		}
 
 		foreach(FieldInfo field in view.GetType().GetFields())
@@ -502,11 +511,11 @@ public class SceneStart : MonoBehaviour
 		}
 	}
 
-	static GameObject NewButton(BaseView view, string name)
+	static GameObject NewButton(Transform parent, string name)
 	{
 		var button = new GameObject(name, typeof(RectTransform));
-		button.layer = view.gameObject.layer;
-		button.transform.SetParent(view.transform, false);
+		button.layer = parent.gameObject.layer;
+		button.transform.SetParent(parent, false);
 		return button;
 	}
 

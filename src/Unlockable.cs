@@ -18,7 +18,6 @@ public class Unlockable
 	public string IAPid;
 	public string price;
 	public string description;
-	public int scoreToUnlock;
 
 	public string PriceString { get { return price; } }
 	public string Description { get { return description; } }

@@ -16,7 +16,7 @@ public class MenuTests
 		Run.ToGameOver();
 		Scene.Do("press GameOverView OnCollectionButtonPress");
 		Assert.Equal("Runner", Collection.nameText.text);
-		Assert.Equal("1 / 11", Collection.unlockedQuantityText.text);
+		Assert.Equal("1 / 10", Collection.unlockedQuantityText.text);
 		Assert.True(Collection.actionButton.playButton.gameObject.activeSelf);
 		Scene.Do("wait 0.1");
 		Assert.All(Collection.GetComponentsInChildren<DisableOnLayer>(), model => Assert.False(model.disableObjects[0].activeSelf));
@@ -37,21 +37,21 @@ public class MenuTests
 		Assert.Equal("Dragon", Collection.nameText.text);
 		Assert.Equal(Collection.rareBackgroundColor, Collection.background.color);
 		Scene.Do("drag -300");
-		Assert.True(Collection.actionButton.lockButton.gameObject.activeSelf);
-		Assert.Equal("Score 100 in one run", Collection.actionButton.descriptionText.text);
-		Scene.Do("drag -300");
 		Assert.True(Collection.actionButton.likeButton.gameObject.activeSelf);
-		Scene.Do("drag -900");
+		Scene.Do("drag -300");
+		Assert.True(Collection.actionButton.lockButton.gameObject.activeSelf);
+		Assert.Equal("Find me in the credits", Collection.actionButton.descriptionText.text);
+		Scene.Do("drag -600");
 		Assert.Equal("Gem Doubler", Collection.nameText.text);
 		Assert.True(Collection.actionButton.infoButton.gameObject.activeSelf);
 		Assert.Equal(Collection.premiumBackgroundColor, Collection.background.color);
 
 		Characters.UnlockUnlockable(Characters.UnlockableWithId("ninja"), UnlockMethod.ClawMachine, false);
-		Assert.Equal("2 / 11", Collection.unlockedQuantityText.text);
+		Assert.Equal("2 / 10", Collection.unlockedQuantityText.text);
 		Scene.Do("wait 0.1");
 		Assert.DoesNotContain(Scene.All<GreyScaleMaterials>(), g => g.name.StartsWith("Model_ninja"));
 
-		Scene.Do("drag 2700", "press CollectionView PlayButtonPress", "wait 0.1");
+		Scene.Do("drag 2400", "press CollectionView PlayButtonPress", "wait 0.1");
 		Assert.True(Scene.IsOpen<PreGameView>());
 		Assert.Equal("ninja", Characters.CurrentCharUnlockable.id);
 		Assert.Equal("Model_ninja(Clone)", Run.Runner.GetComponentInChildren<Animator>().transform.GetChild(0).name);
@@ -74,6 +74,7 @@ public class MenuTests
 		Assert.True(Scene.RunUntil(() => Scene.IsOpen<CharacterUnlockView>()));
 
 		CharacterUnlockView unlock = Object.FindObjectOfType<CharacterUnlockView>();
+		Assert.Contains("no button", Scene.Do("press CharacterUnlockView Back"));
 		Unlockable won = Characters.UnlockableWithId(Characters.GetAllUnlockables().First(u => u.name == unlock.nameText.text).id);
 		Assert.Equal(UnlockRequirement.GambleOrPayToUnlock, won.unlockRequirement);
 		Assert.True(won.Unlocked);
@@ -106,7 +107,9 @@ public class MenuTests
 		int before = GemManager.Instance.Gems;
 		Assert.True(gameOver.banner.slotMachineEnabledButton.activeInHierarchy);
 
-		Scene.Do("press GameOverView OnSlotMachineButtonPress", "press SlotMachineView OnPlayButtonPress");
+		Scene.Do("press GameOverView OnSlotMachineButtonPress");
+		Assert.Contains("no button", Scene.Do("press SlotMachineView Back"));
+		Scene.Do("press SlotMachineView OnPlayButtonPress");
 		Assert.True(Scene.RunUntil(() => !Scene.IsOpen<SlotMachineView>(), 15));
 
 		int reward = GemManager.Instance.Gems - before;
@@ -198,7 +201,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void WatchingAnAdShootsItsRewardAndCountsIt()
+	public void WatchingAnAdShootsItsRewardThenOtherOffersComeWhileTheNextLoads()
 	{
 		string folder = Scene.Start();
 		Run.ToGameOver();
@@ -210,13 +213,27 @@ public class MenuTests
 		Assert.True(gameOver.banner.watchAdContainer.activeInHierarchy);
 		int before = GemManager.Instance.Gems;
 
-		Scene.Do("press GameOverView OnWatchAdButtonPress", "wait 1");
+		Scene.Do("press GameOverView OnWatchAdButtonPress", "wait 1.2");
+		Assert.True(gameOver.banner.adRewardsContainer.activeInHierarchy);
+		Assert.Contains("no button", Scene.Do("press GameOverView OnPlayAgainButtonPress"));
+		Assert.True(Scene.RunUntil(() => gameOver.bottomButtonsContainer.activeSelf));
 
 		Assert.Equal(before + GemManager.Instance.adRewardAmount, GemManager.Instance.Gems);
 		Assert.Equal("+" + GemManager.Instance.adRewardAmount, gameOver.banner.adRewardsGemAmountText.text);
 		Assert.Equal(1, Stats.Get(Stats.ADS_WATCHED));
 		Scene.Start(folder);
 		Assert.Equal(before + GemManager.Instance.adRewardAmount, GemManager.Instance.Gems);
+
+		GameOverBanner banner = Run.ToGameOver().banner;
+		Scene.Do("press GameOverView OnWatchAdButtonPress");
+		Assert.True(Scene.RunUntil(() => banner.adRewardsContainer.activeInHierarchy && Object.FindObjectOfType<GameOverView>().bottomButtonsContainer.activeSelf));
+		for(int game = 0; game < 5 && !(banner.buyCharacterContainer.activeInHierarchy || banner.buyGemMultContainer.activeInHierarchy || banner.buyGemsContainer.activeInHierarchy); game++)
+		{
+			Scene.Do("press GameOverView OnPlayAgainButtonPress", "wait 0.1");
+			Run.ToGameOver();
+			Assert.False(banner.watchAdContainer.activeInHierarchy);
+		}
+		Assert.True(banner.buyCharacterContainer.activeInHierarchy || banner.buyGemMultContainer.activeInHierarchy || banner.buyGemsContainer.activeInHierarchy);
 	}
 
 	[Fact]

@@ -39,6 +39,7 @@ public class RunTests
 		Assert.Equal(ScoreManager.Instance.GameScore.ToString(), HUDView.Instance.scoreText.text);
 		Assert.Contains("charTurnLeftSound", AudioSource.played);
 		Assert.Contains("charTurnRightSound", AudioSource.played);
+		Assert.Contains("runnerTurnSound", AudioSource.played);
 		Assert.Equal(cameraOffset, cam.transform.position.z - Run.Runner.transform.position.z, 1);
 		Assert.InRange(Scene.All<Segment>().Length, 10, 14);
 		Assert.Empty(Engine.Exceptions);

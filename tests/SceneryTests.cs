@@ -12,6 +12,8 @@ public class SceneryTests
 		Scene.Start(seed: 3);
 		ThemeManager themes = ThemeManager.Instance;
 		Run.NewGame(false, SegmentID.Segment_River);
+		BiomeMaterialSet meadow = themes.GetBiomeMaterialSet(BiomeType.Meadow);
+		Assert.All(Scene.All<Segment>(), segment => Assert.Equal(meadow.segmentTopMaterial.color, segment.transform.Find("Ground").GetComponent<Renderer>().sharedMaterials[0].color));
 		for(int game = 0; game < 10 && themes.CurrentBiome == BiomeType.Meadow; game++)
 		{
 			Run.Start();
@@ -141,9 +143,8 @@ public class SceneryTests
 		var overlay = (OverlayView)UIManager.OpenView(typeof(OverlayView));
 		overlay.ShowSpeechBubble(Run.Runner.gameObject, "Tap!");
 		Image icon = overlay.GetComponentInChildren<ImageAnimation>().GetComponent<Image>();
-		Scene.Do("wait 0.6");
 		Sprite shown = icon.sprite;
-		Scene.Do("wait 0.5");
+		Scene.Do("wait 0.6");
 		Assert.NotNull(shown);
 		Assert.NotEqual(shown, icon.sprite);
 	}
