@@ -22,6 +22,8 @@ public class Segment : MonoBehaviour
 	public SegmentDirection Direction { get; set; }
 	public bool Collapsing { get; private set; }
 
+	SpawnPool Pool { get { return PoolManager.Pools["Pool"]; } }
+
 	/// <summary>
 	/// The walking surface.
 	/// </summary>
@@ -52,7 +54,7 @@ public class Segment : MonoBehaviour
 
 		foreach(Transform spot in gemSpots)
 		{
-			_gems.Add(PoolManager.Pools["Pool"].Spawn(gemPrefab, spot.position, spot.rotation));
+			_gems.Add(Pool.Spawn(gemPrefab, spot.position, spot.rotation));
 		}
 	}
 
@@ -60,7 +62,7 @@ public class Segment : MonoBehaviour
 	{
 		foreach(Transform gem in _gems)
 		{
-			if(PoolManager.Pools["Pool"].IsSpawned(gem)) PoolManager.Pools["Pool"].Despawn(gem);
+			if(Pool.IsSpawned(gem)) Pool.Despawn(gem);
 		}
 		_gems.Clear();
 	}

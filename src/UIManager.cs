@@ -80,8 +80,7 @@ public static class UIManager
 	}
 
 	/// <summary>
-	/// The views' back buttons: closes the current view when it is one
-	/// that opened over another.
+	/// The views' back buttons: closes the current view when it is one that opened over another.
 	/// </summary>
 	public static void Back()
 	{
