@@ -20,6 +20,13 @@ public class BuyGemMultiplierView : BaseView
 		base.Show();
 	}
 
+	public override void Hide(bool animated = true)
+	{
+		// A purchase that failed or was cancelled leaves the handler on the static event.
+		IAPManager.OnPurchaseComplete -= this.HandleOnPurchaseComplete;
+		base.Hide(animated);
+	}
+
 	/// <summary>
 	/// Closes the view on any completed purchase, whatever the product id or restored flag.
 	/// </summary>

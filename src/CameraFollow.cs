@@ -94,6 +94,7 @@ public class CameraFollow : MonoBehaviour {
             // Example: a start z of -10 and a target z of 50 put the camera at z 40.
             _transform.position = newPos + (Vector3.forward * _zOffset);
             _positionDelta = _transform.position - _lastPosition;
+            _lastPosition  = _transform.position;
 
             if (OnCameraMove != null) OnCameraMove(_positionDelta);
         }

@@ -71,7 +71,9 @@ public class CharAnimator : MonoBehaviour {
 
         Vector3 scale = _transform.localScale;
 
-        while (_transform.localScale.y > 0.05f) {
+        // With t under 1, SmoothStep only nears 0.05 and its float steps stop just above it, so the
+        // squash ends within a thousandth of it.
+        while (_transform.localScale.y > 0.051f) {
             // Only y shrinks. At 60 fps t is about 0.33, covering about 26% of the remaining gap
             // per frame. A frame of 50 ms or longer makes t 1 and snaps y to 0.05.
             scale.y = Mathf.SmoothStep(scale.y, 0.05f, Time.deltaTime * speed);

@@ -180,11 +180,15 @@ public class CharController : MonoBehaviour, IInputHandler
 	}
 
 	/// <summary>
-	/// Drown has no case here; unregistering input and stopping Run is all it does in this class.
+	/// Drown has no case here; taking no more input, from InputManager or the tutorial, and stopping
+	/// Run is all it does in this class.
 	/// </summary>
 	public void HandleDeath(DeathType type)
 	{
 		MonoSingleton<InputManager>.Instance.Unregister(this);
+		TutorialManager.OnTutorialPause -= HandleOnTutorialPause;
+		TutorialManager.OnTutorialComplete -= HandleOnTutorialComplete;
+		TutorialManager.OnPlayerTap -= HandlePlayerInput;
 		StopCoroutine("Run");
 
 		switch(type)
@@ -263,6 +267,12 @@ public class CharController : MonoBehaviour, IInputHandler
 			}
 		}
 			
+		// On the ground the fall speed starts again from zero, so it does not build up while running.
+		if (_charController.isGrounded && _movementDirection.y < 0)
+		{
+			_movementDirection.y = 0f;
+		}
+
 		_movementDirection.y += _gravity * Time.deltaTime;
 
 		_charController.Move(_movementDirection * Time.deltaTime);

@@ -19,15 +19,18 @@ public class Gem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the effect and reports gemValue on every collision, whatever the collider's layer.
+	/// Plays the effect and reports gemValue when the collider is on one of the layers.
 	/// </summary>
 	void HandleCollision(Collider col)
 	{
-		FXManager.PlayGemPickUp(transform.position);
-
-		if (OnGemCollect != null)
+		if (layers.HasLayer(col.gameObject.layer))
 		{
-			OnGemCollect(gemValue); 
+			FXManager.PlayGemPickUp(transform.position);
+
+			if (OnGemCollect != null)
+			{
+				OnGemCollect(gemValue); 
+			}
 		}
 	}
 }

@@ -20,10 +20,10 @@ public class Persistence : MonoSingleton<Persistence>
 	{
 		_registered.RemoveAll(entry => entry.Key == persistable || (entry.Key is Object && (Object)entry.Key == null));
 		_registered.Add(new KeyValuePair<IPersistable, Priority>(persistable, priority));
-		persistable.Load();
 
-		// Made now, so that it hears the app's pause and quit.
+		// Made now, so that it hears the app's pause and quit, even after a load that fails.
 		Instance.enabled = true;
+		persistable.Load();
 	}
 
 	public static void SaveAll()

@@ -42,9 +42,10 @@ public class Prefs : MonoSingleton<Prefs>, IPersistable
 		if (File.Exists(Application.persistentDataPath + fileName)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + fileName, FileMode.Open);
-			_kvps = (ListDictionary<string, object>)bf.Deserialize(file);
-			file.Close();
+			using (FileStream file = File.Open(Application.persistentDataPath + fileName, FileMode.Open))
+			{
+				_kvps = (ListDictionary<string, object>)bf.Deserialize(file);
+			}
 			WriteKVPListToPrefsDictionary();
 		}
 	}

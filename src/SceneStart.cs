@@ -124,7 +124,7 @@ public class SceneStart : MonoBehaviour
 		};
 
 		GameObject gem = Box(_assets.gameObject, "Gem", Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true, 0);
-		gem.AddComponent<Gem>();
+		gem.AddComponent<Gem>().layers = 1;
 		gem.AddComponent<DestroyOnHit>().layers = 1;
 		_gemPrefab = gem.transform;
 

@@ -23,6 +23,8 @@ public class SpeechBubble : MonoBehaviour
 
 	public void ShowText(GameObject target,string message)
 	{
+		// A hide still waiting from an animated Hide would hide this message.
+		CancelInvoke("Hide");
 		_speechText.text = message;
 		_transform.gameObject.SetActive(true);
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,9 @@ public class RunTests
 		Run.NewGame(false, SegmentID.Segment_Plain);
 		Camera cam = Camera.main;
 		float cameraOffset = cam.transform.position.z - Run.Runner.transform.position.z;
+		Vector3 cameraStart = cam.transform.position, cameraMoves = Vector3.zero;
+		System.Action<Vector3> onMove = delta => cameraMoves += delta;
+		CameraFollow.OnCameraMove += onMove;
 		Run.Start();
 		Assert.True(Scene.IsOpen<HUDView>());
 
@@ -41,6 +45,8 @@ public class RunTests
 		Assert.Contains("charTurnRightSound", AudioSource.played);
 		Assert.Contains("runnerTurnSound", AudioSource.played);
 		Assert.Equal(cameraOffset, cam.transform.position.z - Run.Runner.transform.position.z, 1);
+		CameraFollow.OnCameraMove -= onMove;
+		Assert.Equal((cam.transform.position - cameraStart).z, cameraMoves.z, 1);
 		Assert.InRange(Scene.All<Segment>().Length, 10, 14);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -57,6 +63,8 @@ public class RunTests
 
 		Assert.False(Run.Runner.Alive);
 		Assert.True(Scene.IsOpen<GameOverView>());
+		var taps = (System.Delegate)typeof(TutorialManager).GetField("OnPlayerTap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.DoesNotContain(Run.Runner.GetComponent<CharController>(), taps == null ? new object[0] : taps.GetInvocationList().Select(d => d.Target));
 	}
 
 	[Fact]
@@ -91,6 +99,9 @@ public class RunTests
 		GameManager.OnGameEnd += onEnd;
 		Run.Start();
 
+		// Off the edge it falls from rest, not at the speed of its time on the ground.
+		Scene.RunUntil(() => Run.Runner.transform.position.y < 0f);
+		Assert.True(Run.Runner.transform.position.y > -0.1f);
 		Scene.Do("wait 3");
 		GameManager.OnGameEnd -= onEnd;
 
@@ -150,6 +161,10 @@ public class RunTests
 		string folder = Scene.Start();
 		Run.NewGame(false, SegmentID.Segment_Plain);
 		Run.Start();
+		var rock = new GameObject("Rock", typeof(BoxCollider), typeof(Rigidbody));
+		rock.layer = LayerMask.NameToLayer("CrushBox");
+		rock.GetComponent<Rigidbody>().useGravity = false;
+		rock.transform.position = Scene.All<Gem>().OrderBy(g => g.transform.position.z).Last().transform.position;
 
 		Scene.Do("wait 0.8");
 		Assert.Equal(2, GemManager.Instance.Gems);

@@ -140,12 +140,16 @@ public class SceneryTests
 		Scene.Do("press ClawMachineView Back");
 		Assert.Null(uiCamera.playing);
 
+		Resources.FindObjectsOfTypeAll<SpeechBubble>()[0].gameObject.AddComponent<Animation>()["SpeechBubbleHide"].clip.length = 0.3f;
 		var overlay = (OverlayView)UIManager.OpenView(typeof(OverlayView));
+		overlay.ShowSpeechBubble(Run.Runner.gameObject, "Tap!");
+		overlay.HideSpeechBubble();
 		overlay.ShowSpeechBubble(Run.Runner.gameObject, "Tap!");
 		Image icon = overlay.GetComponentInChildren<ImageAnimation>().GetComponent<Image>();
 		Sprite shown = icon.sprite;
 		Scene.Do("wait 0.6");
 		Assert.NotNull(shown);
 		Assert.NotEqual(shown, icon.sprite);
+		Assert.True(overlay.speechBubble.gameObject.activeSelf);
 	}
 }
