@@ -62,10 +62,8 @@ public class CharAnimator : MonoBehaviour {
     }
 
     IEnumerator PlayCrush() {
-        var animator = _animator;
-
         // Disabled so the Animator no longer writes the transform and cannot override the squash.
-        animator.enabled = false;
+        _animator.enabled = false;
 
         float speed = 20f;
 

@@ -29,13 +29,12 @@ public class DancefloorFX : MonoBehaviour {
         // Lerp only approaches the target, so the loop ends once r, g and b are each within 0.05;
         // alpha is ignored. A speed of zero never reaches it.
         var delta = new Color(0.05f, 0.05f, 0.05f, 0.05f);
-        var l = _light;
 
         // Move to target color.
-        while (Mathf.Abs(l.color.r - targetColor.r) > delta.r
-            || Mathf.Abs(l.color.g - targetColor.g) > delta.g
-            || Mathf.Abs(l.color.b - targetColor.b) > delta.b) {
-            l.color   = Color.Lerp(l.color, targetColor, Time.deltaTime * speed);
+        while (Mathf.Abs(_light.color.r - targetColor.r) > delta.r
+            || Mathf.Abs(_light.color.g - targetColor.g) > delta.g
+            || Mathf.Abs(_light.color.b - targetColor.b) > delta.b) {
+            _light.color = Color.Lerp(_light.color, targetColor, Time.deltaTime * speed);
             yield return null;
         }
     }

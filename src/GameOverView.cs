@@ -222,8 +222,7 @@ public class GameOverView : BaseView
 		//specific ad counter
 		string eventName = "Ad_Watched";
 
-		Dictionary<string, object> eventParams;
-		eventParams = new Dictionary<string,object>();
+		Dictionary<string, object> eventParams = new Dictionary<string,object>();
 
 		eventParams.Add("Total_Ads_Wacthed",adsWatchedStat);
 

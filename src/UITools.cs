@@ -16,7 +16,7 @@ public static class UITools
 			return null;
 		}
 		
-		T component = child.GetComponent<T>() as T;	
+		T component = child.GetComponent<T>();	
 		if(component != null)
 		{
 			return component;
