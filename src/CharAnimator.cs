@@ -10,7 +10,7 @@ public class CharAnimator : MonoBehaviour {
 
     private Animator _animator;
     private Transform _transform;
-    private float _orignalSpeed;
+    private float _originalSpeed;
 
     void Start() {
         _transform = transform;
@@ -20,7 +20,7 @@ public class CharAnimator : MonoBehaviour {
         TutorialManager.OnTutorialPause += HandleOnTutorialPause;
         // Root motion off so clips never move the transform.
         _animator.applyRootMotion = false;
-        _orignalSpeed = _animator.speed;
+        _originalSpeed = _animator.speed;
     }
 
     void OnDestroy() {
@@ -35,7 +35,7 @@ public class CharAnimator : MonoBehaviour {
         if (paused) {
             _animator.speed = 0;
         } else {
-            _animator.speed = _orignalSpeed;
+            _animator.speed = _originalSpeed;
         }
     }
 

@@ -90,9 +90,9 @@ public class Character : MonoBehaviour
 		}
 	}
 
-	void HandleOnAirStateChange(bool inAIr)
+	void HandleOnAirStateChange(bool inAir)
 	{
-		if (inAIr)
+		if (inAir)
 		{
 			_animator.PlayJump();
 		}

@@ -90,7 +90,7 @@ public class CharacterUnlockView : BaseView
 	public void OnRecycleButtonPress()
 	{
 		// The coroutine runs on this view, so closing the view stops the sequence.
-		this.StartCoroutine(PlayReycleSequence());
+		this.StartCoroutine(PlayRecycleSequence());
 	}
 
 	public void OnShareButtonPress()
@@ -112,7 +112,7 @@ public class CharacterUnlockView : BaseView
 		UIManager.OpenView(typeof(ClawMachineView)); //Open claw machine view
 	}
 
-	IEnumerator PlayReycleSequence()
+	IEnumerator PlayRecycleSequence()
 	{
 		this.newText.gameObject.SetActive(false);
 		this.recycleButton.gameObject.SetActive(false);
@@ -135,20 +135,20 @@ public class CharacterUnlockView : BaseView
 		}
 
 		int gemCount = 0;
-		System.Action UdpateGemsText = delegate 
+		System.Action UpdateGemsText = delegate 
 		{
 			// Counts shots as they fire, so the label reaches +10 only if every gem fires the
 			// event.
 			this.recycleAmountText.text = "+" + ++gemCount;
 		};
 
-		GemShooter.OnGemShot += UdpateGemsText; // subscribe to this event
+		GemShooter.OnGemShot += UpdateGemsText; // subscribe to this event
 
 		yield return StartCoroutine(this.gemShooter.ShootGems(10));
 
 
 		// Unsubscribes so later gem showers elsewhere do not update this label.
-		GemShooter.OnGemShot -= UdpateGemsText; // unsubscribe from this event
+		GemShooter.OnGemShot -= UpdateGemsText; // unsubscribe from this event
 
 		this.playButton.gameObject.SetActive(true);
 		this.clawMachine.gameObject.SetActive(true);

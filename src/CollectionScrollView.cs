@@ -132,12 +132,12 @@ public class CollectionScrollView : MonoBehaviour, IPointerDownHandler, IDragHan
 		int selection = SlotBasedOnPosition(this.slotsParent.localPosition.x);
 		if(selection != _selectedSlot)
 		{
-			DesselectSlot(_selectedSlot); // send down the previous slot
+			DeselectSlot(_selectedSlot); // send down the previous slot
 			SelectSlot(selection);
 		}
 	}
 
-	private void DesselectSlot(int oldSlot)
+	private void DeselectSlot(int oldSlot)
 	{
 		CollectionViewObject oldCvObj = this._slots[oldSlot];
 		//Set the parent back

@@ -246,12 +246,12 @@ public class GameOverView : BaseView
 		bottomButtonsContainer.SetActive(false);
 
 		// Increments before building the text, so the first gem shot shows "+1".
-		Action UdpateGemsText = () => { banner.adRewardsGemAmountText.text = "+" + ++gemCount; };
+		Action UpdateGemsText = () => { banner.adRewardsGemAmountText.text = "+" + ++gemCount; };
 
-		GemShooter.OnGemShot += UdpateGemsText;
+		GemShooter.OnGemShot += UpdateGemsText;
 		yield return StartCoroutine(gemShooter.ShootGems(GemManager.Instance.adRewardAmount));
 		// Unsubscribed after the coroutine ends, so the counter stays tied to this one sequence.
-		GemShooter.OnGemShot -= UdpateGemsText;
+		GemShooter.OnGemShot -= UpdateGemsText;
 
 		bottomButtonsContainer.SetActive(true);
 		gemStoreButton.SetActive(true);
